@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Also passes the RaycastHit along with both positions.
+/// </summary>
+public delegate void MousePress(Vector3 worldValue, Vector3 screenValue, RaycastHit hitObject);

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Receives both the world-space and screen-space positions.
+/// </summary>
+public delegate void MouseUp(Vector3 worldValue, Vector3 screenValue);

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Parameterless callback, so handlers get no result data through it.
+/// </summary>
+public delegate void PlayerSaved();

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// GUI is the only member, with value 0.
+/// </summary>
+public enum SoundGroups {
+	GUI
+}
