@@ -2,18 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public delegate void PlayerSaved();
-public delegate void PlayerSaveError();
-public delegate void PlayerLogin();
-public delegate void PlayerLoginError();
-public delegate void PlayerRegister();
-public delegate void PlayerRegisterError();
-public delegate void PlayerLogout();
-public delegate void PlayerLogoutError();
-public delegate void PlayerGiveAchievement();
-public delegate void PlayerGiveAchievementError();
-public delegate void PlayerGiveAchievementComponent();
-public delegate void PlayerGiveAchievementComponentError();
 
 public class PlayerService : MonoBehaviour {
 	

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-public delegate void WebPostCallback(string result);
 
 
 public class WebService : MonoBehaviour {
