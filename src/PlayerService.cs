@@ -360,6 +360,7 @@ public class PlayerService : MonoBehaviour {
 	
 	void OnLogout(string result) {
 		Debug.Log (result);		
+		isLoggedIn = false;
 		PlayerLogoutEvent();
 	}
 	

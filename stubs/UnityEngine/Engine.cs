@@ -227,9 +227,10 @@ namespace UnityEngine
 		// The host's input: typed commands, one a line, GUI pixels from the top-left.
 		// ------------------------------------------------------------------
 
-		/// <summary>Reads commands until quit or the end of input.</summary>
+		/// <summary>Brings the scene up with a few frames, then reads commands until quit or the end of input.</summary>
 		public static void Run(TextReader input)
 		{
+			Wait(0.1f);
 			string line;
 			while ((line = input.ReadLine()) != null && Command(line)) { }
 		}
