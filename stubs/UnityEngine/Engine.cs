@@ -231,6 +231,7 @@ namespace UnityEngine
 		public static void Run(TextReader input)
 		{
 			Wait(0.1f);
+			ShowView();
 			string line;
 			while ((line = input.ReadLine()) != null && Command(line)) { }
 		}
@@ -280,19 +281,28 @@ namespace UnityEngine
 			} catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException) {
 				Console.WriteLine("bad command: " + line);
 			}
-			ShowCamera();
+			ShowView();
 			return true;
 		}
 
 		static string shownCamera;
 
-		/// <summary>What the screen would show of the view: the main camera's pose, when it has changed.</summary>
-		static void ShowCamera()
+		/// <summary>
+		/// What the screen would show: the main camera's pose and each animation's speed, when
+		/// they have changed.
+		/// </summary>
+		static void ShowView()
 		{
 			Camera c = Camera.mainCamera;
 			string pose = c ? "[camera] at " + c.transform.position + " facing " + c.transform.forward : null;
 			if (pose != null && pose != shownCamera) Console.WriteLine(pose);
 			shownCamera = pose;
+			foreach (GameObject o in objects) {
+				Animation a = o ? o.animation : null;
+				string speed = a ? a.speed.ToString("0.##", CultureInfo.InvariantCulture) : null;
+				if (speed != null && speed != a.shownSpeed) Console.WriteLine("[animation] " + o.name + ": speed " + speed);
+				if (a) a.shownSpeed = speed;
+			}
 		}
 
 		static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }

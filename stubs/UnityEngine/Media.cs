@@ -64,6 +64,9 @@ namespace UnityEngine
 	public class Animation : Behaviour, IEnumerable
 	{
 		readonly List<AnimationState> states = new List<AnimationState>();
+		internal string shownSpeed = "1";
+
+		internal float speed { get { return states.Count > 0 ? states[0].speed : 1f; } }
 
 		public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
 
