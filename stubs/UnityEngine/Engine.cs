@@ -84,7 +84,7 @@ namespace UnityEngine
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<Event> guiEvents = new List<Event>();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
 		/// <summary>Destroys every object and clears time and input, for tests.</summary>
 		public static void Reset()
@@ -163,8 +163,9 @@ namespace UnityEngine
 			if (m == null) return false;
 			try {
 				object[] args = null;
-				if (m.GetParameters().Length == 1) {
-					Type p = m.GetParameters()[0].ParameterType;
+				ParameterInfo[] parameters = m.GetParameters();
+				if (parameters.Length == 1) {
+					Type p = parameters[0].ParameterType;
 					args = new object[] { value == null || p.IsInstanceOfType(value) ? value : Convert.ChangeType(value, p, CultureInfo.InvariantCulture) };
 				}
 				object result = m.Invoke(target, args);
@@ -177,7 +178,7 @@ namespace UnityEngine
 
 		static MethodInfo FindMethod(Type type, string name, int parameters)
 		{
-			string key = type.FullName + "." + name + "/" + parameters;
+			var key = (type, name, parameters);
 			MethodInfo found;
 			if (methods.TryGetValue(key, out found)) return found;
 			for (Type t = type; t != null && found == null; t = t.BaseType) {
@@ -246,11 +247,11 @@ namespace UnityEngine
 					case "move": MoveMouse(F(a[1]), F(a[2])); break;
 					case "click":
 						MoveMouse(F(a[1]), F(a[2]));
-						Button(a.Length > 3 ? int.Parse(a[3]) : 0, true);
-						Button(a.Length > 3 ? int.Parse(a[3]) : 0, false);
+						Button(MouseButton(a), true);
+						Button(MouseButton(a), false);
 						break;
 					case "drag":
-						int button = a.Length > 3 ? int.Parse(a[3]) : 0;
+						int button = MouseButton(a);
 						Vector3 start = Input.mousePosition;
 						Button(button, true);
 						for (int i = 1; i <= 20; i++) MoveMouse(start.x + F(a[1]) * i / 20f, Screen.height - start.y + F(a[2]) * i / 20f);
@@ -306,6 +307,8 @@ namespace UnityEngine
 		}
 
 		static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+		static int MouseButton(string[] a) { return a.Length > 3 ? int.Parse(a[3]) : 0; }
 
 		static KeyCode ParseKey(string s)
 		{

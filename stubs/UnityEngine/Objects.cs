@@ -110,7 +110,7 @@ namespace UnityEngine
 		internal override void Kill()
 		{
 			base.Kill();
-			foreach (Component c in components) c.Kill();
+			foreach (Component c in components.ToArray()) c.Kill();
 		}
 	}
 
@@ -126,6 +126,14 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 
 		public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
+
+		/// <summary>A destroyed component leaves its object and the frame loop.</summary>
+		internal override void Kill()
+		{
+			base.Kill();
+			gameObject.components.Remove(this);
+			if (this is MonoBehaviour) Engine.behaviours.Remove((MonoBehaviour)this);
+		}
 	}
 
 	public class Behaviour : Component
