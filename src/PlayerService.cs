@@ -330,6 +330,7 @@ public class PlayerService : MonoBehaviour {
 	void OnSave(string result) {
 		Debug.Log (result);		
 		PlayerData.Instance = LitJson.JsonMapper.ToObject<PlayerData>(result);
+		PlayerData.Instance.ParseAchievements();
 		if (PlayerData.Instance.PlayerId == -1 || PlayerData.Instance.Status == "ERROR") {
 			PlayerSaveErrorEvent();
 		}
@@ -340,7 +341,7 @@ public class PlayerService : MonoBehaviour {
 	
 	public void _Logout() {
 		SydatorWebRequests.SydatorLoginRequest player = new SydatorWebRequests.SydatorLoginRequest();
-		player.UserName = username;		
+		player.UserName = PlayerData.Instance.UserName;		
 		Debug.Log ("Hash:" + PlayerData.Instance.ToString());
 		player.Hash = SydatorCryptoUtil.Encrypt(PlayerData.Instance.ToString());
 		

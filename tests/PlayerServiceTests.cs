@@ -122,15 +122,20 @@ public class PlayerServiceTests
 		PlayerService.Instance.PlayerLogoutEvent += () => loggedOut++;
 		PlayerService.Login(Registered(), "s5");
 		Engine.Frame();
+		PlayerService.GiveAchievement(9);
+		Engine.Frame();
 		PlayerData.Instance.Credits = 7;
 		PlayerService.Save();
 		Engine.Frame();
 		Assert.Equal(1, saved);
 		Assert.Equal(7, PlayerData.Instance.Credits);
+		Assert.True(PlayerService.HasAchievement(9));
 
 		PlayerService.Logout();
 		Engine.Frame();
 		Assert.Equal(1, loggedOut);
+		Assert.False(PlayerService.IsLoggedIn());
+		Scene.Run("send PlayerService _CheckForExistingLogin");
 		Assert.False(PlayerService.IsLoggedIn());
 	}
 }

@@ -109,6 +109,7 @@ public sealed class GameService
 				player.Credits = int.Parse(Text(request, "Credits"));
 				return JsonSerializer.Serialize(player);
 			case "LogoutPlayer":
+				if (session == null || session.UserName != userName) return Error("no session for user " + userName);
 				session = null;
 				return "{\"Status\":\"OK\"}";
 			case "GiveAchievement":
