@@ -105,7 +105,7 @@ public class BasePopup : MonoBehaviour {
 		if ( popup == this ) {
 			bool earned = false;
 			
-			if ( (int)this.popupType == (int)PopupTypes.oneHotspot ) {
+			if ( (int)this.popupType == (int)PopupTypes.oneHotspot || (int)this.popupType == (int)PopupTypes.noHotSpots ) {
 				if ( this.visited[0] == true ) {
 					earned = true;
 				}
@@ -252,7 +252,7 @@ public class BasePopup : MonoBehaviour {
 				}
 				
 				if ( PlayerService.IsLoggedIn() ) {
-					GUI.DrawTexture( new Rect( 0, 0, this.achievementImg.width, this.achievementAuthImg.height ), this.achievementAuthImg );
+					GUI.DrawTexture( new Rect( 0, 0, this.achievementAuthImg.width, this.achievementAuthImg.height ), this.achievementAuthImg );
 				} else {
 					GUI.DrawTexture( new Rect( 0, 0, this.achievementImg.width, this.achievementImg.height ), this.achievementImg );
 					

@@ -16,7 +16,7 @@ public class ControlsManager : MonoBehaviour
     public event LoadControlsComplete LoadControlsCompleteEvent;
 
 	static private ControlsManager instance;
-	public Dictionary<string, KeyCodeObject> keysList;
+	public Dictionary<string, KeyCodeObject> keysList = new Dictionary<string, KeyCodeObject>();
 	
 	public bool isKeyDown;
 	
@@ -40,8 +40,8 @@ public class ControlsManager : MonoBehaviour
 		
 		InputManager.Instance.KeyUpEvent += HandleInputManagerInstanceKeyUpEvent;	
 		
-		// keysList stays null until this coroutine finishes, so key input arriving earlier reaches
-		// CheckKeyInput with no table.
+		// keysList stays empty until this coroutine finishes, so key input arriving earlier, or
+		// after a failed load, matches no entry.
 		StartCoroutine( LoadKeyStrokes( false ));
 	}
 	
@@ -77,8 +77,13 @@ public class ControlsManager : MonoBehaviour
 	
 	IEnumerator KeyPergatory()
 	{
-		// Waits one short delay, then checks whatever combination has built up and clears it.
-		yield return new WaitForSeconds( 0.01f );	
+		// Waits out the 0.1 second combination window, then checks whatever combination has built
+		// up and clears it, unless a newer combination has opened since, which has its own wait.
+		float startTime = lastStartTime;
+		yield return new WaitForSeconds( 0.1f );	
+		
+		if ( startTime != lastStartTime )
+			yield break;
 		
 		if ( keyInQue != null)
 			CheckKeyInput(keyInQue);

@@ -124,9 +124,10 @@ public class InputManager : MonoBehaviour
 		e = Event.current;
 		
 		// Keys are read from GUI events, which carry both down and up transitions with a key code.
+		// A printable key's down also comes as a character event with no key code, which is skipped.
 		if ( e.isKey )
 		{
-			if ( e.type == EventType.KeyDown && KeyDownEvent != null ){
+			if ( e.type == EventType.KeyDown && e.keyCode != KeyCode.None && KeyDownEvent != null ){
 				KeyDownEvent( e.type, e.keyCode);
 			}
 			else if ( e.type == EventType.KeyUp && KeyUpEvent != null ){

@@ -101,30 +101,30 @@ public class Logger : MonoBehaviour {
 	
 	public void Warn(string msg) {
 		UnityEngine.Debug.LogWarning( msg );
-		tmp = "(Info: " + Time.timeSinceLevelLoad + ") " + msg + "\n\n";
+		tmp = "(Warn: " + Time.timeSinceLevelLoad + ") " + msg + "\n\n";
 		traceLog += tmp;
 		
-		infoList.Add( tmp );
+		warnList.Add( tmp );
 		
 		scrollPosition = new Vector2( this.scrollPosition.x, float.PositiveInfinity );
 	}
 	
 	public void Error(string msg) {
 		UnityEngine.Debug.LogError( msg );
-		tmp = "(Info: " + Time.timeSinceLevelLoad + ") " + msg + "\n\n";
+		tmp = "(Error: " + Time.timeSinceLevelLoad + ") " + msg + "\n\n";
 		traceLog += tmp;
 		
-		infoList.Add( tmp );
+		errorList.Add( tmp );
 		
 		scrollPosition = new Vector2( this.scrollPosition.x, float.PositiveInfinity );
 	}
 	
 	public void Fatal(string msg) {
-		UnityEngine.Debug.Log( msg );
-		tmp = "(Info: " + Time.timeSinceLevelLoad + ") " + msg + "\n\n";
+		UnityEngine.Debug.LogError( msg );
+		tmp = "(Fatal: " + Time.timeSinceLevelLoad + ") " + msg + "\n\n";
 		traceLog += tmp;
 		
-		infoList.Add( tmp );
+		fatalList.Add( tmp );
 		
 		scrollPosition = new Vector2( this.scrollPosition.x, float.PositiveInfinity );
 	}

@@ -212,11 +212,11 @@ public class PlayerService : MonoBehaviour {
 		
 		
 		Debug.Log (query);
-		byte[] result = System.Text.Encoding.ASCII.GetBytes(query);
+		byte[] result = System.Text.Encoding.UTF8.GetBytes(query);
 		
 		WWWForm form = new WWWForm();
 		Hashtable headers = form.headers;
-		headers["Content-Type"] = "application/json; charset=utf-8'";
+		headers["Content-Type"] = "application/json; charset=utf-8";
 		WebService.Instance.PostRaw(baseURL + getPlayerURL, result, headers, new WebPostCallback(OnLogin));
 	}
 	
@@ -279,10 +279,11 @@ public class PlayerService : MonoBehaviour {
 		DebugResults (result);
 		
 		SydatorWebRequests.SydatorGiveAchievementRequest r = LitJson.JsonMapper.ToObject<SydatorWebRequests.SydatorGiveAchievementRequest>(result);
+		PlayerData answer = LitJson.JsonMapper.ToObject<PlayerData>(result);
 		int id = r.AchievementId;
 		
 		if (!AchievementsToGiveOnLogin.Contains(id)) {
-			if (PlayerData.Instance.PlayerId == -1 || PlayerData.Instance.Status == "ERROR") {
+			if (answer.PlayerId == -1 || answer.Status == "ERROR") {
 				PlayerGiveAchievementErrorEvent();
 			}
 			else {
@@ -300,8 +301,10 @@ public class PlayerService : MonoBehaviour {
 			}
 		}
 		AchievementsToGiveOnLogin.Clear();
-		
-		
+		foreach(string c in AchievementComponentsToGiveOnLogin) {
+			GiveAchievementComponent(c);
+		}
+		AchievementComponentsToGiveOnLogin.Clear();
 	}
 	
 	public void _Save() {
@@ -317,24 +320,25 @@ public class PlayerService : MonoBehaviour {
 		Debug.Log (query);
 
 		
-	  	byte[] result = System.Text.Encoding.ASCII.GetBytes(query);
+	  	byte[] result = System.Text.Encoding.UTF8.GetBytes(query);
 		
 		
 		WWWForm form = new WWWForm();
 		Hashtable headers = form.headers;
-		headers["Content-Type"] = "application/json; charset=utf-8'";
+		headers["Content-Type"] = "application/json; charset=utf-8";
 		WebService.Instance.PostRaw(baseURL + saveURL, result, headers, new WebPostCallback(OnSave));
 	}
 	
 	
 	void OnSave(string result) {
 		Debug.Log (result);		
-		PlayerData.Instance = LitJson.JsonMapper.ToObject<PlayerData>(result);
-		PlayerData.Instance.ParseAchievements();
-		if (PlayerData.Instance.PlayerId == -1 || PlayerData.Instance.Status == "ERROR") {
+		PlayerData saved = LitJson.JsonMapper.ToObject<PlayerData>(result);
+		saved.ParseAchievements();
+		if (saved.PlayerId == -1 || saved.Status == "ERROR") {
 			PlayerSaveErrorEvent();
 		}
 		else {
+			PlayerData.Instance = saved;
 			PlayerSavedEvent ();
 		}
 	}
@@ -349,20 +353,26 @@ public class PlayerService : MonoBehaviour {
 		Debug.Log (query);
 
 		
-	  	byte[] result = System.Text.Encoding.ASCII.GetBytes(query);
+	  	byte[] result = System.Text.Encoding.UTF8.GetBytes(query);
 		
 		
 		WWWForm form = new WWWForm();
 		Hashtable headers = form.headers;
-		headers["Content-Type"] = "application/json; charset=utf-8'";
+		headers["Content-Type"] = "application/json; charset=utf-8";
 		WebService.Instance.PostRaw(baseURL + logoutURL, result, headers, new WebPostCallback(OnLogout));
 	}
 	
 	
 	void OnLogout(string result) {
 		Debug.Log (result);		
-		isLoggedIn = false;
-		PlayerLogoutEvent();
+		if (LitJson.JsonMapper.ToObject<PlayerData>(result).Status == "ERROR") {
+			PlayerLogoutErrorEvent();
+		}
+		else {
+			isLoggedIn = false;
+			PlayerData.Instance = null;
+			PlayerLogoutEvent();
+		}
 	}
 	
 	
@@ -379,12 +389,12 @@ public class PlayerService : MonoBehaviour {
 		Debug.Log ("Register request for: " + username);
 
 		
-	  	byte[] result = System.Text.Encoding.ASCII.GetBytes(query);
+	  	byte[] result = System.Text.Encoding.UTF8.GetBytes(query);
 		
 		
 		WWWForm form = new WWWForm();
 		Hashtable headers = form.headers;
-		headers["Content-Type"] = "application/json; charset=utf-8'";
+		headers["Content-Type"] = "application/json; charset=utf-8";
 		WebService.Instance.PostRaw (baseURL + registerURL, result, headers, new WebPostCallback(OnRegister));
 	}
 
@@ -405,11 +415,11 @@ public class PlayerService : MonoBehaviour {
 		this.query = query;
 		
 		Debug.Log ("Posting to: " + url);
-	  	byte[] result = System.Text.Encoding.ASCII.GetBytes(query);
+	  	byte[] result = System.Text.Encoding.UTF8.GetBytes(query);
 		
 		WWWForm form = new WWWForm();
 		Hashtable headers = form.headers;
-		headers["Content-Type"] = "application/json; charset=utf-8'";
+		headers["Content-Type"] = "application/json; charset=utf-8";
 		WebService.Instance.PostRaw (url, result, headers, callback);		
 	}
 

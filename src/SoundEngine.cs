@@ -49,6 +49,10 @@ public class SoundEngine : MonoBehaviour {
 				}
 			}else {
 				foreach (AudioResource ar in instance.ambientList) {
+					// Music muted on its own stays silent.
+					if (_isMusicMuted && ar.soundType == SoundTypes.music) {
+						continue;
+					}
 					if (ar.doFade) {
 						Debug.LogWarning("DO FADE: isPlaying? " + ar.audioGameObject.audio.isPlaying);
 						// Volume is reset to zero so the restart or FadeIn always rises from
@@ -97,7 +101,8 @@ public class SoundEngine : MonoBehaviour {
 				}
 			}else {
 				foreach (AudioResource ar in instance.ambientList) {
-					if (ar.soundType != SoundTypes.music) {
+					// While all sound is muted, music stays silent too.
+					if (ar.soundType != SoundTypes.music || _isMuted) {
 						continue;
 					}
 					if (ar.doFade) {

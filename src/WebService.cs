@@ -42,6 +42,9 @@ public class WebService : MonoBehaviour {
 			}
 		} else {
 			Debug.Log("Post error");
+			// The service's own error answer, a player with PlayerId -1 and Status ERROR, which
+			// each callback turns into its error event.
+			callback("{\"PlayerId\":-1,\"AchievementsCompleted\":\"\",\"Status\":\"ERROR\"}");
 		}
 	}
 

@@ -107,6 +107,7 @@ public class PlayerServiceTests
 		Assert.Equal(2, given);
 		Assert.Contains(12, PlayerData.Instance.Achievements);
 		Assert.Empty(PlayerService.Instance.AchievementsToGiveOnLogin);
+		Assert.Equal(Achievements.map[12], PlayerData.Instance.AchievementComponents);
 
 		PlayerService.GiveAchievement(7);
 		Engine.Frame();
@@ -135,7 +136,33 @@ public class PlayerServiceTests
 		Engine.Frame();
 		Assert.Equal(1, loggedOut);
 		Assert.False(PlayerService.IsLoggedIn());
+		Assert.Null(PlayerData.Instance);
 		Scene.Run("send PlayerService _CheckForExistingLogin");
 		Assert.False(PlayerService.IsLoggedIn());
+	}
+
+	[Fact]
+	public void FailedPostsRaiseTheErrorEventsAndKeepThePlayer()
+	{
+		int given = 0, refused = 0, unsaved = 0, notLoggedOut = 0;
+		Fresh().PlayerGiveAchievementEvent += () => given++;
+		PlayerService.Instance.PlayerGiveAchievementErrorEvent += () => refused++;
+		PlayerService.Instance.PlayerSaveErrorEvent += () => unsaved++;
+		PlayerService.Instance.PlayerLogoutErrorEvent += () => notLoggedOut++;
+		string name = Registered();
+		PlayerService.Login(name, "s6");
+		Engine.Frame();
+
+		PlayerService.Instance.baseURL = "http://127.0.0.1:1/";
+		PlayerService.GiveAchievement(5);
+		Engine.Frame();
+		PlayerService.Save();
+		Engine.Frame();
+		PlayerService.Logout();
+		Engine.Frame();
+		Assert.Equal(new[] { 0, 1, 1, 1 }, new[] { given, refused, unsaved, notLoggedOut });
+		Assert.False(PlayerService.HasAchievement(5));
+		Assert.True(PlayerService.IsLoggedIn());
+		Assert.Equal(name, PlayerData.Instance.UserName);
 	}
 }

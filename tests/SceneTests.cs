@@ -37,6 +37,7 @@ public class SceneTests
 	public void VisitingEveryHotspotEarnsTheModalExplorerAchievement()
 	{
 		Scene.Build();
+		Assert.True(PlayerService.HasAchievementComponent("PopupFullView"));
 		string[] parts = { "Arm", "Back", "FightDeck", "Head", "Boots", "Mat", "PowerCore", "Sternum", "TurnBuckles" };
 		int[] hotspots = { 2, 1, 3, 4, 1, 2, 3, 2, 1 };
 		for (int i = 0; i < parts.Length; i++) {
@@ -69,6 +70,17 @@ public class SceneTests
 		Assert.Equal(Animations.roundhouse, g2.CurrentAnimation);
 		Scene.Run("keys k");
 		Assert.Equal(Animations.roundhouse, g2.CurrentAnimation);
+		Scene.Run("keys e", "hold a", "wait 0.05", "hold s", "release a", "release s");
+		Assert.Equal(Animations.roundhouse, g2.CurrentAnimation);
+
+		string table = System.IO.Path.Combine(System.AppContext.BaseDirectory, "KeyStrokes.xml");
+		System.IO.File.Move(table, table + ".away");
+		try {
+			Scene.Build();
+			Assert.DoesNotContain("[exception]", Scene.Output("keys a"));
+		} finally {
+			System.IO.File.Move(table + ".away", table);
+		}
 	}
 
 	[Fact]

@@ -82,6 +82,14 @@ public class ScriptTests
 			SoundEngine.IsMuted = false;
 			Assert.Equal(0.5f, crowd.audioGameObject.audio.volume);
 			Assert.True(crowd.audioGameObject.audio.isPlaying);
+
+			SoundEngine.IsMusicMuted = true;
+			SoundEngine.IsMuted = true;
+			SoundEngine.IsMuted = false;
+			Assert.Equal(0f, music.audioGameObject.audio.volume);
+			SoundEngine.IsMuted = true;
+			SoundEngine.IsMusicMuted = false;
+			Assert.Equal(0f, music.audioGameObject.audio.volume);
 		} finally {
 			SoundEngine.IsMuted = false;
 			SoundEngine.IsMusicMuted = false;

@@ -338,6 +338,8 @@ namespace UnityEngine
 			if (pressed) Input.keys.Add(key);
 			else Input.keys.Remove(key);
 			guiEvents.Add(new Event(pressed ? EventType.KeyDown : EventType.KeyUp, key));
+			// As in Unity, a printable key's down also comes as a character event with no key code.
+			if (pressed && key >= KeyCode.Space && key <= KeyCode.Z) guiEvents.Add(new Event(EventType.KeyDown, KeyCode.None));
 		}
 	}
 }
