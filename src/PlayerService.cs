@@ -247,17 +247,18 @@ public class PlayerService : MonoBehaviour {
 	
 	void OnLogin(string result) {
 		DebugResults (result);
-		PlayerData.Instance = LitJson.JsonMapper.ToObject<PlayerData>(result);
-		PlayerData.Instance.ParseAchievements();		
+		PlayerData answer = LitJson.JsonMapper.ToObject<PlayerData>(result);
+		answer.ParseAchievements();		
 		
-		if (PlayerData.Instance.Anonymous) {
+		if (answer.Anonymous) {
 			PlayerData.Instance = null;
 			isLoggedIn = false;
 		}
-		else if (PlayerData.Instance.PlayerId == -1 || PlayerData.Instance.Status == "ERROR") {
+		else if (answer.PlayerId == -1 || answer.Status == "ERROR") {
 			PlayerLoginErrorEvent();
 		}
 		else {
+			PlayerData.Instance = answer;
 			isLoggedIn = true;
 			PlayerLoginEvent();
 		}

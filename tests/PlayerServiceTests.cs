@@ -144,11 +144,12 @@ public class PlayerServiceTests
 	[Fact]
 	public void FailedPostsRaiseTheErrorEventsAndKeepThePlayer()
 	{
-		int given = 0, refused = 0, unsaved = 0, notLoggedOut = 0;
+		int given = 0, refused = 0, unsaved = 0, notLoggedOut = 0, notLoggedIn = 0;
 		Fresh().PlayerGiveAchievementEvent += () => given++;
 		PlayerService.Instance.PlayerGiveAchievementErrorEvent += () => refused++;
 		PlayerService.Instance.PlayerSaveErrorEvent += () => unsaved++;
 		PlayerService.Instance.PlayerLogoutErrorEvent += () => notLoggedOut++;
+		PlayerService.Instance.PlayerLoginErrorEvent += () => notLoggedIn++;
 		string name = Registered();
 		PlayerService.Login(name, "s6");
 		Engine.Frame();
@@ -160,7 +161,9 @@ public class PlayerServiceTests
 		Engine.Frame();
 		PlayerService.Logout();
 		Engine.Frame();
-		Assert.Equal(new[] { 0, 1, 1, 1 }, new[] { given, refused, unsaved, notLoggedOut });
+		PlayerService.CheckForExistingLogin();
+		Engine.Frame();
+		Assert.Equal(new[] { 0, 1, 1, 1, 1 }, new[] { given, refused, unsaved, notLoggedOut, notLoggedIn });
 		Assert.False(PlayerService.HasAchievement(5));
 		Assert.True(PlayerService.IsLoggedIn());
 		Assert.Equal(name, PlayerData.Instance.UserName);
