@@ -105,25 +105,25 @@ public class BasePopup : MonoBehaviour {
 		if ( popup == this ) {
 			bool earned = false;
 			
-			if ( (int)this.popupType == (int)PopupTypes.oneHotspot || (int)this.popupType == (int)PopupTypes.noHotSpots ) {
+			if ( this.popupType == PopupTypes.oneHotspot || this.popupType == PopupTypes.noHotSpots ) {
 				if ( this.visited[0] == true ) {
 					earned = true;
 				}
 			}
 			
-			if ( (int)this.popupType == (int)PopupTypes.twoHotspots ) {
+			if ( this.popupType == PopupTypes.twoHotspots ) {
 				if ( this.visited[0] == true && this.visited[1] == true ) {
 					earned = true;
 				}
 			}
 			
-			if ( (int)this.popupType == (int)PopupTypes.threeHotspots ) {
+			if ( this.popupType == PopupTypes.threeHotspots ) {
 				if ( this.visited[0] == true && this.visited[1] == true && this.visited[2] == true ) {
 					earned = true;
 				}
 			}
 			
-			if ( (int)this.popupType == (int)PopupTypes.fourHotspots ) {
+			if ( this.popupType == PopupTypes.fourHotspots ) {
 				if ( this.visited[0] == true && this.visited[1] == true && this.visited[2] == true && this.visited[3] == true ) {
 					earned = true;
 				}
@@ -161,7 +161,7 @@ public class BasePopup : MonoBehaviour {
 		
 		// A panel with no hotspots has no button to hover. It selects its only text area and
 		// counts it as visited as soon as it is shown.
-		if ( (int)this.popupType == (int)PopupTypes.noHotSpots ) {
+		if ( this.popupType == PopupTypes.noHotSpots ) {
 			SoundEngine.instance.PlaySound(Sounds.infoButtonRollover,false,false);
 			// ResetAllButtons must run before isOneSelected is set, so it records the previous
 			// selection rather than this one.
@@ -276,7 +276,7 @@ public class BasePopup : MonoBehaviour {
 			return;
 		}
 		
-		if ( (int)this.popupType == (int)PopupTypes.noHotSpots ) {
+		if ( this.popupType == PopupTypes.noHotSpots ) {
 			if ( isOneSelected ) {
 				if ( text1Alpha < 1 ) {
 					text1Alpha += MainMenu.Instance.popupAlphaRate;
@@ -328,7 +328,7 @@ public class BasePopup : MonoBehaviour {
 		GUI.color = new Color( 1, 1, 1, alpha);
 		
 		// This relies on PopupTypes being declared in ascending hotspot order.
-		if ( (int)this.popupType >= (int)PopupTypes.twoHotspots ) {
+		if ( this.popupType >= PopupTypes.twoHotspots ) {
 			if ( twoBtnRect.Contains( mPos ) && !isTwoSelected) {
 				Debug.Log("button two contains mouse");
 				SoundEngine.instance.PlaySound(Sounds.infoButtonRollover,false,false);
@@ -357,7 +357,7 @@ public class BasePopup : MonoBehaviour {
 		
 		GUI.color = new Color( 1, 1, 1, alpha);
 		
-		if ( (int)this.popupType >= (int)PopupTypes.threeHotspots ) {
+		if ( this.popupType >= PopupTypes.threeHotspots ) {
 			if ( threeBtnRect.Contains( mPos ) && !isThreeSelected) {
 				Debug.Log("button three contains mouse");
 				SoundEngine.instance.PlaySound(Sounds.infoButtonRollover,false,false);
@@ -385,7 +385,7 @@ public class BasePopup : MonoBehaviour {
 		
 		GUI.color = new Color( 1, 1, 1, alpha);
 		
-		if ( (int)this.popupType >= (int)PopupTypes.fourHotspots ) {
+		if ( this.popupType >= PopupTypes.fourHotspots ) {
 			if ( fourBtnRect.Contains( mPos ) && !isFourSelected) {
 				Debug.Log("button four contains mouse");
 				SoundEngine.instance.PlaySound(Sounds.infoButtonRollover,false,false);
