@@ -16,7 +16,7 @@ public class SydatorCryptoUtil
 			MemoryStream ms = new MemoryStream();   
 	        CryptoStream cs = new CryptoStream(ms, des.CreateEncryptor(KEY_64, IV_64),    
 	            CryptoStreamMode.Write);    
-	        StreamWriter sw = new StreamWriter((Stream)cs);    
+	        StreamWriter sw = new StreamWriter(cs);    
 	        sw.Write(value);    
 	        sw.Flush();    
 	        cs.FlushFinalBlock();    
@@ -36,8 +36,8 @@ public class SydatorCryptoUtil
             byte[] buffer = Convert.FromBase64String(value);
 
             MemoryStream ms = new MemoryStream(buffer);
-            CryptoStream cs = new CryptoStream((Stream)ms, des.CreateDecryptor(KEY_64, IV_64), CryptoStreamMode.Read);
-            StreamReader sr = new StreamReader((Stream)cs);
+            CryptoStream cs = new CryptoStream(ms, des.CreateDecryptor(KEY_64, IV_64), CryptoStreamMode.Read);
+            StreamReader sr = new StreamReader(cs);
             return sr.ReadToEnd();
         }
         return null;
