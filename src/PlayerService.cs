@@ -207,8 +207,7 @@ public class PlayerService : MonoBehaviour {
 	string results = string.Empty;
 	
 	public void _CheckForExistingLogin() {
-		string query = "{ request: { \"__type\":\"SydatorLib.Player\",\"PlayerId\":\"0\",\"Anonymous\":\"False\", \"Hash\": \"sQE3pzSKF7qxy39Fp9VohFRIO7C0Oyyj\" } }";
-		this.query = query;
+		query = "{ request: { \"__type\":\"SydatorLib.Player\",\"PlayerId\":\"0\",\"Anonymous\":\"False\", \"Hash\": \"sQE3pzSKF7qxy39Fp9VohFRIO7C0Oyyj\" } }";
 		
 		
 		Debug.Log (query);
@@ -412,8 +411,7 @@ public class PlayerService : MonoBehaviour {
 	
 	List<byte[]> messageQueue = new List<byte[]>();
 	private void PostJson(string url, object preJsonObject, WebPostCallback callback) {
-		string query = SydatorWebRequests.GetJSON(preJsonObject);
-		this.query = query;
+		query = SydatorWebRequests.GetJSON(preJsonObject);
 		
 		Debug.Log ("Posting to: " + url);
 	  	byte[] result = System.Text.Encoding.UTF8.GetBytes(query);
